@@ -1,0 +1,9 @@
+using System;
+
+namespace ForumsBrowser.DataObjects
+{
+    public interface IGuidIdObject
+    {
+        Guid Id { get; }
+    }
+}

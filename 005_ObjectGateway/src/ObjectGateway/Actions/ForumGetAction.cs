@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using ForumsBrowser.DataObjects;
+using BO = ForumsBrowser.BusinessObjects;
+
+namespace ForumsBrowser.ObjectGateway
+{
+    internal static class ForumGetAction
+    {
+        internal static Dictionary<string, Forum> forumCache = new Dictionary<string, Forum>();
+        internal static BO.Forum Execute(string forumName, DateTime? since)
+        {
+            if (!forumCache.ContainsKey(forumName)&&since.HasValue)
+            {
+                Execute(forumName, null);
+            }
+            var data = ServiceFactory.Service.GetPosts(forumName, since);
+            var forum = new BO.Forum();
+
+            if (data != null)
+            {
+
+
+                if (data != null && data.Forum != null)
+                {
+                    forumCache[forumName] = data.Forum;
+                }
+                data.Forum = data.Forum ?? forumCache[forumName];
+                
+                var users = (from user in data.Users
+                             select TranslateUserAction.Execute(user)).ToList().ToLookup(u => u.Id);
+
+                var threads = (from t in data.Threads
+                               select new BO.Thread
+                                   {
+                                       Title = t.Topic,
+                                       Id = t.Id,
+                                       Url = t.Url,
+                                       CreatedOn = t.CreatedOn.FromXmlToDateTime().Value,
+                                       Replies = t.Replies,
+                                       Type = t.Type,
+                                       Views = t.Views
+                                   }).ToList();
+
+                var messages = TranslateMessagesAction.Execute(data.Messages).ToLookup(t => t.Id);
+
+                var lastreplies = data.Threads.Where(t => t.LastReply != null).Select(t => new { MessageId = t.LastReply.Id, ThreadId = t.Id }).ToLookup(x=>x.MessageId);
+
+                foreach (var thread in threads)
+                {
+                    thread.ForumName = data.Forum .DisplayName;
+                }
+
+                foreach (var message in data.Messages)
+                {
+                    messages[message.Id].Single().Author = users[message.AuthorId].Single();
+
+                    Guid threadId = lastreplies[message.Id].Single().ThreadId;
+
+                    threads.First(t => t.Id == threadId).Messages.Add(messages[message.Id].Single());
+
+                }
+
+
+                foreach (var thread in data.Threads)
+                {
+                    var bothread = threads.First(th => th.Id == thread.Id);
+                    var currentThread = bothread;
+                    if (currentThread.Messages.Count == 0)
+                    {
+                        var th = ThreadGetAction.Execute(currentThread.Url);
+                        if (th != null)
+                        {
+                            currentThread.Messages.AddRange(th.Messages);
+                        }
+                    }
+                    bothread.Author = users[thread.AuthorId].Single();
+                    if (bothread.Replies > 0)
+                    {
+                        var LastMessage = bothread.Messages.OrderByDescending(x => x.CreatedOn).FirstOrDefault();
+                        if (LastMessage != null)
+                        {
+                            bothread.LastRepliedOn = LastMessage.CreatedOn;
+                            bothread.LastReplier = LastMessage.Author;
+                        }
+                    }
+
+
+                }
+                forum.ShortName = data.Forum.ShortName;
+                forum.LongName = data.Forum.DisplayName;
+                forum.Id = data.Forum.Id;
+                forum.Updated = since;
+                forum.Threads = threads.ToList();
+
+                return forum;
+            }
+            return null;
+        }
+    }
+}

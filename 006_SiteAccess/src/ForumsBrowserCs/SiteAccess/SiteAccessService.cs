@@ -1,0 +1,217 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.IO.IsolatedStorage;
+using System.Linq;
+using System.Net;
+using System.Web;
+using System.Xml;
+using System.Xml.Serialization;
+using ForumsBrowser.Common;
+using ForumsBrowser.DataObjects;
+using ForumsBrowser.ServiceContracts;
+using System.Text.RegularExpressions;
+
+namespace ForumsBrowser.SiteAccess
+{
+    public class SiteAccessService : IForumsBrowserService
+    {
+        static object m_lock = new object();
+        static Dictionary<string, Image> m_imageCache = new Dictionary<string, Image>();
+
+        private T GetData<T>(string url)
+            where T : class
+        {
+            T data = null;
+            WebRequest request = WebRequest.Create(url);
+            try
+            {
+                request.Timeout = Configuration.WebRequestTimeout;
+                WebResponse response = request.GetResponse();
+                XmlSerializer ser = new XmlSerializer(typeof(T));
+                var readerSettings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null };
+                data = (T)ser.Deserialize(XmlReader.Create(response.GetResponseStream(), readerSettings));
+            }
+            catch (Exception e)
+            {
+                ErrorHandler.HandleError(e);
+            }
+
+            return data;
+        }
+
+        public ThreadData GetThread(string url)
+        {
+            if (!url.EndsWith("?outputas=xml"))
+            {
+                url += "?outputas=xml";
+            }
+            var data = GetData<ThreadData>(url);
+
+            if (data != null)
+            {
+                data.Threads.Topic = HttpUtility.HtmlDecode(data.Threads.Topic);
+                foreach (var msg in data.Messages)
+                {
+                    msg.Subject = HttpUtility.HtmlDecode(msg.Subject);
+                }
+            }
+
+            return data;
+        }
+
+        public ThreadData GetThread(string forumName, Guid id)
+        {
+            var url = Configuration.GetThreadUrl(forumName, id);
+            var result = GetThread(url);
+
+            if (result != null)
+            {
+                result.Threads.Topic = HttpUtility.HtmlDecode(result.Threads.Topic);
+            }
+
+            return result;
+        }
+
+        public ForumData GetPosts(string forumName, DateTime? since)
+        {
+            var url = Configuration.GetForumUrl(forumName, since);
+            var data = GetData<ForumData>(url);
+
+            if (data != null)
+            {
+                foreach (DataObjects.Thread thread in data.Threads)
+                {
+                    thread.Topic = HttpUtility.HtmlDecode(thread.Topic);
+                }
+
+                foreach (DataObjects.Message msg in data.Messages)
+                {
+                    msg.Subject = HttpUtility.HtmlDecode(msg.Subject);
+                }
+            }
+
+            return data;
+        }
+
+        public AvailableForumData GetAvailableForums(bool forceRefresh)
+        {
+            var data = Persister.GetData<AvailableForumData>("availableForums");
+
+            lock (m_lock)
+            {
+                try
+                {
+                    if (data == null || forceRefresh)
+                    {
+                        data = new AvailableForumData();
+                        var url = Configuration.AvailableForumsUrl;
+
+                        WebRequest request = WebRequest.Create(url);
+                        WebResponse response = request.GetResponse();
+
+                        var searchCategories = "<li class=\"category box\"><h2><a.+?>(.+?)<";
+
+                        using (var sr = new StreamReader(response.GetResponseStream()))
+                        {
+                            var webData = sr.ReadToEnd();
+
+                            foreach (Match m1 in
+                                        Regex
+                                            .Matches(webData,
+                                                searchCategories,
+                                                RegexOptions.Singleline)
+                                            .OfType<Match>())
+                            {
+                                var cat = new AvailableForumCategory()
+                                {
+                                    CategoryName = HttpUtility.HtmlDecode(m1.Groups[1].Value)
+                                };
+
+                                var escapedSearchCategory = Regex.Escape(m1.Value);
+                                var searchForums = escapedSearchCategory + "(.+?)(category box|$)";
+                                var subText = Regex.Match(webData, searchForums, RegexOptions.Singleline).Groups[1].Value;
+
+                                foreach (Match m2 in
+                                            Regex.Matches(subText,
+                                                        "<li class=\"forum\".+?.+?<a href=\"(.+?)\">(.+?)<.+?</li>",
+                                                        RegexOptions.Singleline)
+                                                .OfType<Match>())
+                                {
+                                    var av = new AvailableForum();
+                                    av.ForumLongName = HttpUtility.HtmlDecode(m2.Groups[2].Value);
+                                    av.ForumShortName = Regex.Match(m2.Groups[1].Value, 
+                                                                    "http://social.msdn.microsoft.com/Forums/.+?/(.+?)/",
+                                                                    RegexOptions.Singleline).Groups[1].Value;
+                                    cat.AvailableForums.Add(av);
+                                }
+                                data.Categories.Add(
+                                    cat
+                                );
+                            }
+                        }
+
+
+                        SaveAvailableForums(data);
+                    }
+                }
+                catch
+                {
+                    return null;
+                }
+            }
+
+            return data;
+        }
+
+        private void SaveAvailableForums(AvailableForumData availableForums)
+        {
+            Persister.SaveData(availableForums, "availableForums");
+        }
+
+        public Image GetImage(string url)
+        {
+            if (!m_imageCache.ContainsKey(url))
+            {
+                WebRequest request = WebRequest.Create(url);
+                try
+                {
+                    request.Timeout = 3000;
+                    WebResponse response = request.GetResponse();
+                    m_imageCache[url] = Image.FromStream(response.GetResponseStream());
+                }
+                catch (Exception e)
+                {
+                    ErrorHandler.HandleError(e);
+                    return null;
+                }
+            }
+
+            return m_imageCache[url];
+        }
+
+        private void SetSelected(string forumShortName, bool selected)
+        {
+            var forums = GetAvailableForums(false);
+            var chosenForum = forums
+                                .Categories.SelectMany(c => c.AvailableForums)
+                                .FirstOrDefault(f => f.ForumShortName == forumShortName);
+            if (chosenForum != null)
+            {
+                chosenForum.IsSelected = selected;
+            }
+            SaveAvailableForums(forums);
+        }
+
+        public void AddSelectedForum(string forumShortName)
+        {
+            SetSelected(forumShortName, true);
+        }
+
+        public void RemoveSelectedForum(string forumShortName)
+        {
+            SetSelected(forumShortName, false);
+        }
+    }
+}
