@@ -32,6 +32,7 @@ namespace ForumsBrowser.SiteAccess
                 XmlSerializer ser = new XmlSerializer(typeof(T));
                 var readerSettings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null };
                 data = (T)ser.Deserialize(XmlReader.Create(response.GetResponseStream(), readerSettings));
+                response.Close();
             }
             catch (Exception e)
             {
@@ -180,6 +181,7 @@ namespace ForumsBrowser.SiteAccess
                     request.Timeout = 3000;
                     WebResponse response = request.GetResponse();
                     m_imageCache[url] = Image.FromStream(response.GetResponseStream());
+                    response.Close();
                 }
                 catch (Exception e)
                 {
