@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Shapes;
-using Util;
 using ForumsBrowser.BusinessObjects;
 using System.Windows.Controls;
 

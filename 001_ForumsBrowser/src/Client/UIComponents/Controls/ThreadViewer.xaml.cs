@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using ForumsBrowser.BusinessObjects;
 using ForumsBrowser.ObjectGateway;
-using ThreadState = ForumsBrowser.BusinessObjects.ThreadState;
 
 namespace ForumsBrowser
 {
