@@ -58,6 +58,7 @@ namespace ForumsBrowser
       _forumView = view;
       mainGrid.Children.Clear();
       mainGrid.Children.Add(_forumView);
+      _forumView.ThreadSelected += forumView_ThreadSelected;
 
       FindScrollbar(mainGrid);
 
@@ -75,6 +76,7 @@ namespace ForumsBrowser
     {
       mainGrid.Children.Clear();
       _forumView.Detail = true;
+      _forumView.ThreadSelected -= forumView_ThreadSelected;
       return _forumView;
     }
 
