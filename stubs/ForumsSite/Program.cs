@@ -135,7 +135,7 @@ namespace ForumsSite
 
         private static ForumData Feed(Site site, string root, string culture, string forumName, DateTime? since)
         {
-            var forum = site.Categories.SelectMany(c => c.Forums).FirstOrDefault(f => f.ShortName == forumName);
+            var forum = FindForum(site, forumName);
             if (forum == null)
             {
                 return null;
@@ -167,7 +167,7 @@ namespace ForumsSite
 
         private static ThreadData ThreadFeed(Site site, string root, string culture, string forumName, Guid id)
         {
-            var forum = site.Categories.SelectMany(c => c.Forums).FirstOrDefault(f => f.ShortName == forumName);
+            var forum = FindForum(site, forumName);
             var siteThread = site.Threads.FirstOrDefault(t => t.Id == id && t.Forum == forumName);
             if (forum == null || siteThread == null)
             {
@@ -186,6 +186,11 @@ namespace ForumsSite
                 AddUser(data.Users, site, root, message.AuthorId);
             }
             return data;
+        }
+
+        private static Forum FindForum(Site site, string forumName)
+        {
+            return site.Categories.SelectMany(c => c.Forums).FirstOrDefault(f => f.ShortName == forumName);
         }
 
         // The thread as the feeds give it: its start, its reply count and its last reply come from its messages that are not deleted.
