@@ -57,9 +57,11 @@ namespace ForumsBrowser.Tests
 
             Gateway.ForumSetSelected("wpf", true);
             Assert.Equal(new[] { "wpf" }, Gateway.AvailableForumsGet(false).SelectMany(c => c.Forums).Where(f => f.IsSelected).Select(f => f.ShortName));
+            Assert.Equal(new[] { "wpf" }, Gateway.AvailableForumsGet(true).SelectMany(c => c.Forums).Where(f => f.IsSelected).Select(f => f.ShortName));
 
             Gateway.ForumSetSelected("wpf", false);
             Assert.DoesNotContain(Gateway.AvailableForumsGet(false).SelectMany(c => c.Forums), f => f.IsSelected);
+            Assert.DoesNotContain(Gateway.AvailableForumsGet(true).SelectMany(c => c.Forums), f => f.IsSelected);
         }
 
         [Fact]

@@ -106,6 +106,7 @@ namespace ForumsBrowser.SiteAccess
                 {
                     if (data == null || forceRefresh)
                     {
+                        var stored = data;
                         data = new AvailableForumData();
                         var url = Configuration.AvailableForumsUrl;
 
@@ -145,6 +146,8 @@ namespace ForumsBrowser.SiteAccess
                                     av.ForumShortName = Regex.Match(m2.Groups[1].Value, 
                                                                     "http://social.msdn.microsoft.com/Forums/.+?/(.+?)/",
                                                                     RegexOptions.Singleline).Groups[1].Value;
+                                    av.IsSelected = stored != null && stored.Categories.SelectMany(c => c.AvailableForums)
+                                                                    .Any(f => f.IsSelected && f.ForumShortName == av.ForumShortName);
                                     cat.AvailableForums.Add(av);
                                 }
                                 data.Categories.Add(
