@@ -7,6 +7,7 @@ namespace ForumsBrowser.Common
     {
         public static void HandleError(Exception ex)
         {
+            System.Diagnostics.Trace.WriteLine(ex);
         }
     }
 }
