@@ -98,12 +98,18 @@ namespace ForumsBrowser.Tests
         public void ForumUpdatesGiveAllThreadsAtOnceThenOnlyTheChangedOnesUntilDisabled()
         {
             var updates = new List<Forum>();
-            EventHandler<ForumUpdateEventArgs> handler = (sender, e) =>
+            var othersUpdates = new List<Forum>();
+            var lastArrival = new Dictionary<Forum, DateTime>();
+            EventHandler<ForumUpdateEventArgs> HandlerFor(string forumName) => (sender, e) =>
             {
                 lock (updates)
                 {
-                    updates.Add(e.Forum);
+                    (e.Forum.ShortName == forumName ? updates : othersUpdates).Add(e.Forum);
+                    lastArrival[e.Forum] = DateTime.Now;
                     Monitor.PulseAll(updates);
+                    // while the timer goes through the updated forums, one of them is disabled
+                    if (forumName == "wpf" && updates.Count(f => f.ShortName == "wpf") == 2)
+                        Gateway.ForumDisableUpdates("wpf");
                 }
             };
             Func<string, int, Forum[]> waitFor = (name, count) =>
@@ -119,8 +125,9 @@ namespace ForumsBrowser.Tests
                 }
             };
 
-            Gateway.ForumEnableUpdates("wpf", handler);
-            Gateway.ForumEnableUpdates("csharpgeneral", handler);
+            Gateway.ForumEnableUpdates("wpf", HandlerFor("wpf"));
+            Gateway.ForumEnableUpdates("csharpgeneral", HandlerFor("csharpgeneral"));
+            Gateway.ForumEnableUpdates("sqlxml", HandlerFor("sqlxml"));
             try
             {
                 Assert.Equal(new[] { WpfThread }, waitFor("wpf", 1).Single().Threads.Select(t => t.Id));
@@ -130,15 +137,20 @@ namespace ForumsBrowser.Tests
                 AddReply(WpfThread, "30000000-0000-0000-0000-000000000101", DateTime.UtcNow);
                 AddReply(UnrepliedThread, "30000000-0000-0000-0000-000000000102", DateTime.UtcNow);
 
-                var changed = waitFor("wpf", 2).Last().Threads.Single();
+                var wpfUpdate = waitFor("wpf", 2).Last();
+                var changed = wpfUpdate.Threads.Single();
                 Assert.Equal(WpfThread, changed.Id);
                 Assert.Equal(2, changed.Replies);
                 Assert.Single(waitFor("csharpgeneral", 1));
+                var sqlxmlUpdate = waitFor("sqlxml", 2).Last();
+                Assert.True(lastArrival[sqlxmlUpdate] - lastArrival[wpfUpdate] < TimeSpan.FromSeconds(10), "sqlxml was left out of the timer's round");
+                Assert.Empty(othersUpdates);
             }
             finally
             {
                 Gateway.ForumDisableUpdates("wpf");
                 Gateway.ForumDisableUpdates("csharpgeneral");
+                Gateway.ForumDisableUpdates("sqlxml");
             }
         }
 

@@ -16,6 +16,7 @@ namespace ForumsBrowser.ObjectGateway
         private EventHandler<ForumUpdateEventArgs> _update;
         private readonly EventHandler<ForumUpdateEventArgs> _subscriptionMethod;
         private object _eventLock = new object();
+        private readonly object _tickLock = new object();
         public event EventHandler<ForumUpdateEventArgs> Update
         {
             add
@@ -44,28 +45,37 @@ namespace ForumsBrowser.ObjectGateway
 
         internal ForumUpdater(string shortName, EventHandler<ForumUpdateEventArgs> subscriptionMethod)
         {
-            if (!_updaters.Any(f => f._forumShortName == shortName))
+            lock (m_lock)
             {
-                _forumShortName = shortName;
-                _subscriptionMethod = subscriptionMethod;
+                if (!_updaters.Any(f => f._forumShortName == shortName))
+                {
+                    _forumShortName = shortName;
+                    _subscriptionMethod = subscriptionMethod;
 
-                Update += _subscriptionMethod;
-                _updaters.Add(this);
-                new Action(onTick).BeginInvoke(null, null);
+                    Update += _subscriptionMethod;
+                    _updaters.Add(this);
+                    new Action(onTick).BeginInvoke(null, null);
+                }
             }
         }
         private static void onTick(object value)
         {
-            _updaters.ForEach(u=>u.onTick());
+            List<ForumUpdater> updaters;
+            lock (m_lock)
+                updaters = _updaters.ToList();
+            updaters.ForEach(u=>u.onTick());
         }
 
         private void onTick()
         {
-            var newData = Gateway.ForumGet(_forumShortName, _lastUpdate);
-            if (newData != null)
+            lock (_tickLock)
             {
-                SetLastUpdated(newData);
-                OnUpdate(newData);
+                var newData = Gateway.ForumGet(_forumShortName, _lastUpdate);
+                if (newData != null)
+                {
+                    SetLastUpdated(newData);
+                    OnUpdate(newData);
+                }
             }
         }
 
@@ -88,11 +98,14 @@ namespace ForumsBrowser.ObjectGateway
 
         internal static void StopUpdates(string forumName)
         {
-            var updater = _updaters.FirstOrDefault(u => u._forumShortName == forumName);
-            if (updater != null)
+            lock (m_lock)
             {
-                updater.Update -= updater._subscriptionMethod; 
-                _updaters.Remove(updater);
+                var updater = _updaters.FirstOrDefault(u => u._forumShortName == forumName);
+                if (updater != null)
+                {
+                    updater.Update -= updater._subscriptionMethod; 
+                    _updaters.Remove(updater);
+                }
             }
         }
     }

@@ -55,7 +55,7 @@ namespace ForumsBrowser.ObjectGateway
         public static void ForumEnableUpdates(string forumName, EventHandler<ForumUpdateEventArgs> del)
         {
             ForumUpdate += del;
-            new ForumUpdater(forumName, _update);
+            new ForumUpdater(forumName, del);
         }
         
         public static void ForumDisableUpdates(string forumName)

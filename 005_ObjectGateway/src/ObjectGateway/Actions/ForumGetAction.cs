@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using ForumsBrowser.DataObjects;
@@ -8,7 +9,7 @@ namespace ForumsBrowser.ObjectGateway
 {
     internal static class ForumGetAction
     {
-        internal static Dictionary<string, Forum> forumCache = new Dictionary<string, Forum>();
+        internal static ConcurrentDictionary<string, Forum> forumCache = new ConcurrentDictionary<string, Forum>();
         internal static BO.Forum Execute(string forumName, DateTime? since)
         {
             if (!forumCache.ContainsKey(forumName)&&since.HasValue)
