@@ -179,11 +179,18 @@ namespace ForumsBrowser.Tests
         [Fact]
         public void WithTheSiteDownForumGetGivesNullAndAvailableForumsGetAnEmptyList()
         {
+            Gateway.AvailableForumsGet(false);
             _site.Stop();
             try
             {
                 Assert.Null(Gateway.ForumGet("sqlxml", null));
                 Assert.Empty(Gateway.AvailableForumsGet(true));
+
+                // with no forum list kept either, there is no forum to select
+                typeof(ForumsBrowser.SiteAccess.SiteAccessService).Assembly.GetType("ForumsBrowser.SiteAccess.Persister")
+                    .GetMethod("DeleteData").Invoke(null, new object[] { "availableForums" });
+                Gateway.ForumSetSelected("wpf", true);
+                Assert.Empty(Gateway.AvailableForumsGet(false));
             }
             finally
             {

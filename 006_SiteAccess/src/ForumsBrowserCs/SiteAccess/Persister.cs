@@ -42,6 +42,7 @@ namespace ForumsBrowser.SiteAccess
                     fileStream.Dispose();
                 }
             }
+            storage.Close();
 
             return data;
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
@@ -18,7 +19,7 @@ namespace ForumsBrowser.SiteAccess
     public class SiteAccessService : IForumsBrowserService
     {
         static object m_lock = new object();
-        static Dictionary<string, Image> m_imageCache = new Dictionary<string, Image>();
+        static ConcurrentDictionary<string, Image> m_imageCache = new ConcurrentDictionary<string, Image>();
 
         private T GetData<T>(string url)
             where T : class
@@ -28,11 +29,12 @@ namespace ForumsBrowser.SiteAccess
             try
             {
                 request.Timeout = Configuration.WebRequestTimeout;
-                WebResponse response = request.GetResponse();
-                XmlSerializer ser = new XmlSerializer(typeof(T));
-                var readerSettings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null };
-                data = (T)ser.Deserialize(XmlReader.Create(response.GetResponseStream(), readerSettings));
-                response.Close();
+                using (WebResponse response = request.GetResponse())
+                {
+                    XmlSerializer ser = new XmlSerializer(typeof(T));
+                    var readerSettings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null };
+                    data = (T)ser.Deserialize(XmlReader.Create(response.GetResponseStream(), readerSettings));
+                }
             }
             catch (Exception e)
             {
@@ -66,11 +68,6 @@ namespace ForumsBrowser.SiteAccess
         {
             var url = Configuration.GetThreadUrl(forumName, id);
             var result = GetThread(url);
-
-            if (result != null)
-            {
-                result.Threads.Topic = HttpUtility.HtmlDecode(result.Threads.Topic);
-            }
 
             return result;
         }
@@ -160,8 +157,9 @@ namespace ForumsBrowser.SiteAccess
                         SaveAvailableForums(data);
                     }
                 }
-                catch
+                catch (Exception e)
                 {
+                    ErrorHandler.HandleError(e);
                     return null;
                 }
             }
@@ -182,9 +180,10 @@ namespace ForumsBrowser.SiteAccess
                 try
                 {
                     request.Timeout = 3000;
-                    WebResponse response = request.GetResponse();
-                    m_imageCache[url] = Image.FromStream(response.GetResponseStream());
-                    response.Close();
+                    var stream = new MemoryStream();
+                    using (WebResponse response = request.GetResponse())
+                        response.GetResponseStream().CopyTo(stream);
+                    m_imageCache[url] = Image.FromStream(stream);
                 }
                 catch (Exception e)
                 {
@@ -199,6 +198,8 @@ namespace ForumsBrowser.SiteAccess
         private void SetSelected(string forumShortName, bool selected)
         {
             var forums = GetAvailableForums(false);
+            if (forums == null)
+                return;
             var chosenForum = forums
                                 .Categories.SelectMany(c => c.AvailableForums)
                                 .FirstOrDefault(f => f.ForumShortName == forumShortName);
