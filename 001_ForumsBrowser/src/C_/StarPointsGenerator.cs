@@ -19,7 +19,7 @@ namespace ForumsBrowser
       var points = new PointCollection();
 
       //compute points on a circle
-      var outerPoints = OuterPoints(5, radius / 2).ToList();
+      var outerPoints = OuterPoints(pointcount, radius / 2).ToList();
 
       //compute intersections of startlines f(x+2) and f(x-2)
       var innerPoints = GetInnerPoints(outerPoints).ToList();

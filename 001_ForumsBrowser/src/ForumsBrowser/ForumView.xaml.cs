@@ -13,19 +13,12 @@ namespace ForumsBrowser
     public partial class ForumView : UserControl
     {
         public static readonly DependencyProperty DetailProperty =
-            DependencyProperty.Register("Detail", typeof(bool), typeof(ForumView), new PropertyMetadata(true));
+            DependencyProperty.Register("Detail", typeof(bool), typeof(ForumView), new PropertyMetadata(true, (d, e) => ((ForumView)d).SetStyle()));
 
         public bool Detail
         {
             get { return (bool)GetValue(DetailProperty); }
-            set
-            {
-                var updated = value != Detail;
-                
-                SetValue(DetailProperty, value);
-                if (updated)
-                    SetStyle();
-                }
+            set { SetValue(DetailProperty, value); }
         }
 
         private ObservableCollection<Thread> Threads

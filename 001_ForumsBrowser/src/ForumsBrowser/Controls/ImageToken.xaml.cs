@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interop;
@@ -13,6 +14,9 @@ namespace ForumsBrowser
     /// </summary>
     public partial class ImageToken : UserControl
     {
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         public static readonly DependencyProperty ImageUrlProperty = DependencyProperty.Register("ImageUrl", typeof(string), typeof(ImageToken), new PropertyMetadata(String.Empty, OnPropertyChanged));
 
         public ImageToken()
@@ -52,7 +56,9 @@ namespace ForumsBrowser
                 {
                     if (i != null)
                     {
-                        var src = Imaging.CreateBitmapSourceFromHBitmap(i.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                        var hBitmap = i.GetHbitmap();
+                        var src = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                        DeleteObject(hBitmap);
                         this.image.Source = src;
                     }
                 }), bmp);

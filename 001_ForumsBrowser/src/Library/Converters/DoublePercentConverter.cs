@@ -10,7 +10,7 @@ namespace ForumsBrowser
     {
       var percentage = 1.0d;
       double parsed;
-      if (parameter != null && double.TryParse(parameter.ToString(), out parsed))
+      if (parameter != null && double.TryParse(parameter.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out parsed))
         percentage = parsed;
 
       if (!(value is double))

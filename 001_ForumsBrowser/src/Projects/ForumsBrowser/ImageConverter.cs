@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 using System.Windows.Data;
 using ForumsBrowser.ObjectGateway;
 
@@ -6,6 +7,9 @@ namespace ForumsBrowser
 {
     public class ImageConverter : IValueConverter
     {
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             if (targetType != typeof(System.Windows.Media.ImageSource))
@@ -18,12 +22,14 @@ namespace ForumsBrowser
                 
                 if (bm != null)
                 {
+                    var hBitmap = bm.GetHbitmap();
                     var result =
-                        System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(bm.GetHbitmap(), IntPtr.Zero,
+                        System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero,
                                                                                      System.Windows.Int32Rect.Empty,
                                                                                      System.Windows.Media.Imaging.
                                                                                          BitmapSizeOptions.
                                                                                          FromEmptyOptions());
+                    DeleteObject(hBitmap);
                     return result;
                 }
             }

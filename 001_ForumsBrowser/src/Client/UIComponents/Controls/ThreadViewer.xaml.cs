@@ -54,17 +54,29 @@ namespace ForumsBrowser
 
       ThreadStart threadDelegate = delegate
                                        {
+                                         BusinessObjects.Thread updatedThread = null;
+                                         Exception getError = null;
+                                         try
+                                         {
+                                           if (!thread.IsComplete)
+                                             updatedThread = Gateway.ThreadGet(thread.XmlUrl);
+                                         }
+                                         catch (Exception e)
+                                         {
+                                           getError = e;
+                                         }
                                          var op = browser.Dispatcher.BeginInvoke((Action)delegate
                                                            {
                                                              try
                                                              {
+                                                               if (getError != null)
+                                                                 throw getError;
                                                                if (thread.IsComplete)
                                                                {
                                                                  thread.Update(thread);
                                                                }
                                                                else
                                                                {
-                                                                 var updatedThread = Gateway.ThreadGet(thread.XmlUrl);
                                                                  thread.Update(updatedThread);
                                                                }
 

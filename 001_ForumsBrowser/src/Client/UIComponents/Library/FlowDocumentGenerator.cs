@@ -106,6 +106,9 @@ namespace ForumsBrowser
       if (doc is List)
         foreach (var titem in (doc as List).ListItems)
           EnableHyperlinks(titem);
+      else if (doc is ListItem)
+        foreach (var titem in (doc as ListItem).Blocks)
+          EnableHyperlinks(titem);
       else if (doc is Paragraph)
         foreach (var titem in (doc as Paragraph).Inlines)
           EnableHyperlinks(titem);

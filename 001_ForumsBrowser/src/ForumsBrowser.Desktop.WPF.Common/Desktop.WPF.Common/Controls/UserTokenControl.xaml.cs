@@ -28,7 +28,6 @@ namespace ForumsBrowser
             }
             set
             {
-                this.OnPropertyChanged(new DependencyPropertyChangedEventArgs(UserProperty, this.User, value));
                 this.SetValue(UserProperty, value);
             }
         }
@@ -41,7 +40,6 @@ namespace ForumsBrowser
             }
             set
             {
-                this.OnPropertyChanged(new DependencyPropertyChangedEventArgs(DateValueProperty, this.DateValue, value));
                 this.SetValue(DateValueProperty, value);    
             }
         }
