@@ -6,7 +6,7 @@ namespace ForumsBrowser.DataObjects
     public class ThreadData
     {
         [XmlElementAttribute("thread")]
-        public Thread Threads { get; set; }
+        public Thread Thread { get; set; }
 
         [XmlArrayItemAttribute("message")]
         [XmlArray("messages")]

@@ -16,29 +16,29 @@ namespace ForumsBrowser.ObjectGateway
             if (thr != null)
             {
                 var users = (from user in thr.Users
-                                    select TranslateUserAction.Execute(user)).ToList().ToLookup(u => u.Id);
+                                    select TranslateUserAction.Execute(user)).ToLookup(u => u.Id);
                 var messages = TranslateMessagesAction.Execute(thr.Messages);
                 thread = new Thread
                                {
-                                   Id = thr.Threads.Id,
-                                   Title = thr.Threads.Topic,
-                                   Url = thr.Threads.Url,
-                                   Author = users[thr.Threads.AuthorId].First(),
-                                   CreatedOn = thr.Threads.CreatedOn.FromXmlToDateTime().Value,
-                                   Replies = thr.Threads.Replies,
-                                   Type = thr.Threads.Type,
-                                   Views = thr.Threads.Views
+                                   Id = thr.Thread.Id,
+                                   Title = thr.Thread.Topic,
+                                   Url = thr.Thread.Url,
+                                   Author = users[thr.Thread.AuthorId].First(),
+                                   CreatedOn = thr.Thread.CreatedOn.FromXmlToDateTime().Value,
+                                   Replies = thr.Thread.Replies,
+                                   Type = thr.Thread.Type,
+                                   Views = thr.Thread.Views
                                };
                 foreach (var message in thr.Messages)
                 {
                     messages.First(m => m.Id == message.Id).Author = users[message.AuthorId].First(); 
                 }
-                thread.Messages.AddRange(messages.Where(m=>!m.Deleted).ToList());
-                var lastreply = thr.Threads.LastReply;
-                if (lastreply != null)
+                thread.Messages.AddRange(messages.Where(m=>!m.Deleted));
+                var lastReply = thr.Thread.LastReply;
+                if (lastReply != null)
                 {
-                    thread.LastReplier = users[thr.Messages[thr.Threads.LastReply.Id].AuthorId].First();
-                    thread.LastRepliedOn = thr.Threads.LastReply.Date.FromXmlToDateTime();
+                    thread.LastReplier = users[thr.Messages[lastReply.Id].AuthorId].First();
+                    thread.LastRepliedOn = lastReply.Date.FromXmlToDateTime();
                 }
             }
             return thread;

@@ -54,7 +54,7 @@ namespace ForumsBrowser.SiteAccess
 
             if (data != null)
             {
-                data.Threads.Topic = HttpUtility.HtmlDecode(data.Threads.Topic);
+                data.Thread.Topic = HttpUtility.HtmlDecode(data.Thread.Topic);
                 foreach (var msg in data.Messages)
                 {
                     msg.Subject = HttpUtility.HtmlDecode(msg.Subject);

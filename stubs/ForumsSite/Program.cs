@@ -176,7 +176,7 @@ namespace ForumsSite
 
             var data = new ThreadData
             {
-                Threads = ToThread(siteThread, root, culture, forum),
+                Thread = ToThread(siteThread, root, culture, forum),
                 Messages = new GuidAccessibleList<Message>(),
                 Users = new GuidAccessibleList<User>()
             };
@@ -225,8 +225,8 @@ namespace ForumsSite
 
         private static string ThreadPage(ThreadData data)
         {
-            var page = new StringBuilder("<html><head><title>" + WebUtility.HtmlEncode(data.Threads.Topic) + "</title></head><body>");
-            page.Append("<h1>" + WebUtility.HtmlEncode(data.Threads.Topic) + "</h1>");
+            var page = new StringBuilder("<html><head><title>" + WebUtility.HtmlEncode(data.Thread.Topic) + "</title></head><body>");
+            page.Append("<h1>" + WebUtility.HtmlEncode(data.Thread.Topic) + "</h1>");
             foreach (var message in data.Messages.Where(m => !m.Deleted))
             {
                 page.Append("<div><p><b>" + WebUtility.HtmlEncode(data.Users[message.AuthorId].DisplayName) + "</b> " + message.CreatedOn + "</p>" + message.Body + "</div>");
