@@ -23,14 +23,14 @@ namespace ForumsBrowser.ObjectGateway
             {
 
 
-                if (data != null && data.Forum != null)
+                if (data.Forum != null)
                 {
                     forumCache[forumName] = data.Forum;
                 }
                 data.Forum = data.Forum ?? forumCache[forumName];
                 
                 var users = (from user in data.Users
-                             select TranslateUserAction.Execute(user)).ToList().ToLookup(u => u.Id);
+                             select TranslateUserAction.Execute(user)).ToLookup(u => u.Id);
 
                 var threads = (from t in data.Threads
                                select new BO.Thread
@@ -46,18 +46,18 @@ namespace ForumsBrowser.ObjectGateway
 
                 var messages = TranslateMessagesAction.Execute(data.Messages).ToLookup(t => t.Id);
 
-                var lastreplies = data.Threads.Where(t => t.LastReply != null).Select(t => new { MessageId = t.LastReply.Id, ThreadId = t.Id }).ToLookup(x=>x.MessageId);
+                var lastReplies = data.Threads.Where(t => t.LastReply != null).Select(t => new { MessageId = t.LastReply.Id, ThreadId = t.Id }).ToLookup(x=>x.MessageId);
 
                 foreach (var thread in threads)
                 {
-                    thread.ForumName = data.Forum .DisplayName;
+                    thread.ForumName = data.Forum.DisplayName;
                 }
 
                 foreach (var message in data.Messages)
                 {
                     messages[message.Id].Single().Author = users[message.AuthorId].Single();
 
-                    Guid threadId = lastreplies[message.Id].Single().ThreadId;
+                    Guid threadId = lastReplies[message.Id].Single().ThreadId;
 
                     threads.First(t => t.Id == threadId).Messages.Add(messages[message.Id].Single());
 
@@ -67,23 +67,22 @@ namespace ForumsBrowser.ObjectGateway
                 foreach (var thread in data.Threads)
                 {
                     var bothread = threads.First(th => th.Id == thread.Id);
-                    var currentThread = bothread;
-                    if (currentThread.Messages.Count == 0)
+                    if (bothread.Messages.Count == 0)
                     {
-                        var th = ThreadGetAction.Execute(currentThread.Url);
+                        var th = ThreadGetAction.Execute(bothread.Url);
                         if (th != null)
                         {
-                            currentThread.Messages.AddRange(th.Messages);
+                            bothread.Messages.AddRange(th.Messages);
                         }
                     }
                     bothread.Author = users[thread.AuthorId].Single();
                     if (bothread.Replies > 0)
                     {
-                        var LastMessage = bothread.Messages.OrderByDescending(x => x.CreatedOn).FirstOrDefault();
-                        if (LastMessage != null)
+                        var lastMessage = bothread.Messages.OrderByDescending(x => x.CreatedOn).FirstOrDefault();
+                        if (lastMessage != null)
                         {
-                            bothread.LastRepliedOn = LastMessage.CreatedOn;
-                            bothread.LastReplier = LastMessage.Author;
+                            bothread.LastRepliedOn = lastMessage.CreatedOn;
+                            bothread.LastReplier = lastMessage.Author;
                         }
                     }
 
@@ -93,7 +92,7 @@ namespace ForumsBrowser.ObjectGateway
                 forum.LongName = data.Forum.DisplayName;
                 forum.Id = data.Forum.Id;
                 forum.Updated = since;
-                forum.Threads = threads.ToList();
+                forum.Threads = threads;
 
                 return forum;
             }

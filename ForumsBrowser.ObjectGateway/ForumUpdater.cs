@@ -58,7 +58,7 @@ namespace ForumsBrowser.ObjectGateway
                 }
             }
         }
-        private static void onTick(object value)
+        private static void onTick(object state)
         {
             List<ForumUpdater> updaters;
             lock (m_lock)

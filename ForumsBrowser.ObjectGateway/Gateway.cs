@@ -52,10 +52,10 @@ namespace ForumsBrowser.ObjectGateway
             ForumSetSelectedAction.Execute(shortForumName, selected);
         }
 
-        public static void ForumEnableUpdates(string forumName, EventHandler<ForumUpdateEventArgs> del)
+        public static void ForumEnableUpdates(string forumName, EventHandler<ForumUpdateEventArgs> handler)
         {
-            ForumUpdate += del;
-            new ForumUpdater(forumName, del);
+            ForumUpdate += handler;
+            new ForumUpdater(forumName, handler);
         }
         
         public static void ForumDisableUpdates(string forumName)
