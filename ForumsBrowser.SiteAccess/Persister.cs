@@ -25,8 +25,6 @@ namespace ForumsBrowser.SiteAccess
                 var fileStream = new IsolatedStorageFileStream(
                     filename, FileMode.OpenOrCreate, FileAccess.ReadWrite, storage);
 
-                var streamReader = new StreamReader(fileStream);
-
                 var serializer = new XmlSerializer(typeof(T));
                 try
                 {
@@ -53,7 +51,7 @@ namespace ForumsBrowser.SiteAccess
             var fileStream = new IsolatedStorageFileStream(
             filename, FileMode.Create, FileAccess.ReadWrite, storage);
 
-            var streamReader = new StreamWriter(fileStream);
+            var streamWriter = new StreamWriter(fileStream);
 
             if (data != null)
             {
@@ -64,7 +62,7 @@ namespace ForumsBrowser.SiteAccess
                 );
             }
 
-            streamReader.Close();
+            streamWriter.Close();
             fileStream.Close();
             storage.Close();
         }

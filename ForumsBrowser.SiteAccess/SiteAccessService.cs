@@ -67,9 +67,7 @@ namespace ForumsBrowser.SiteAccess
         public ThreadData GetThread(string forumName, Guid id)
         {
             var url = Configuration.GetThreadUrl(forumName, id);
-            var result = GetThread(url);
-
-            return result;
+            return GetThread(url);
         }
 
         public ForumData GetPosts(string forumName, DateTime? since)
@@ -116,39 +114,39 @@ namespace ForumsBrowser.SiteAccess
                         {
                             var webData = sr.ReadToEnd();
 
-                            foreach (Match m1 in
+                            foreach (Match categoryMatch in
                                         Regex
                                             .Matches(webData,
                                                 searchCategories,
                                                 RegexOptions.Singleline)
                                             .OfType<Match>())
                             {
-                                var cat = new AvailableForumCategory()
+                                var category = new AvailableForumCategory()
                                 {
-                                    CategoryName = HttpUtility.HtmlDecode(m1.Groups[1].Value)
+                                    CategoryName = HttpUtility.HtmlDecode(categoryMatch.Groups[1].Value)
                                 };
 
-                                var escapedSearchCategory = Regex.Escape(m1.Value);
+                                var escapedSearchCategory = Regex.Escape(categoryMatch.Value);
                                 var searchForums = escapedSearchCategory + "(.+?)(category box|$)";
                                 var subText = Regex.Match(webData, searchForums, RegexOptions.Singleline).Groups[1].Value;
 
-                                foreach (Match m2 in
+                                foreach (Match forumMatch in
                                             Regex.Matches(subText,
                                                         "<li class=\"forum\".+?.+?<a href=\"(.+?)\">(.+?)<.+?</li>",
                                                         RegexOptions.Singleline)
                                                 .OfType<Match>())
                                 {
-                                    var av = new AvailableForum();
-                                    av.ForumLongName = HttpUtility.HtmlDecode(m2.Groups[2].Value);
-                                    av.ForumShortName = Regex.Match(m2.Groups[1].Value, 
+                                    var forum = new AvailableForum();
+                                    forum.ForumLongName = HttpUtility.HtmlDecode(forumMatch.Groups[2].Value);
+                                    forum.ForumShortName = Regex.Match(forumMatch.Groups[1].Value, 
                                                                     "http://social.msdn.microsoft.com/Forums/.+?/(.+?)/",
                                                                     RegexOptions.Singleline).Groups[1].Value;
-                                    av.IsSelected = stored != null && stored.Categories.SelectMany(c => c.AvailableForums)
-                                                                    .Any(f => f.IsSelected && f.ForumShortName == av.ForumShortName);
-                                    cat.AvailableForums.Add(av);
+                                    forum.IsSelected = stored != null && stored.Categories.SelectMany(c => c.AvailableForums)
+                                                                    .Any(f => f.IsSelected && f.ForumShortName == forum.ForumShortName);
+                                    category.AvailableForums.Add(forum);
                                 }
                                 data.Categories.Add(
-                                    cat
+                                    category
                                 );
                             }
                         }
