@@ -21,7 +21,7 @@ namespace ForumsBrowser.BusinessObjects
         {
             get
             {
-                return Posts == 0 ? 0.0 : (((double)Answers) / ((double)Posts)) * 100.0;
+                return Posts == 0 ? 0.0 : ((double)Answers / Posts) * 100.0;
             }
         }
         public string Image { get; set; }

@@ -50,7 +50,7 @@ namespace ForumsBrowser.Common
             {
                 var conf = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
                 conf.AppSettings.Settings.Remove(key);
-                conf.AppSettings.Settings.Add(key, value.ToString());
+                conf.AppSettings.Settings.Add(key, value);
                 conf.Save();
             }
         }
@@ -148,7 +148,7 @@ namespace ForumsBrowser.Common
 
         public static String GetForumUrl(String forumName, DateTime? since)
         {
-            var defaultForumUrl = String.Empty;
+            var sinceQuery = String.Empty;
 
             if (since.HasValue)
             {
@@ -157,10 +157,10 @@ namespace ForumsBrowser.Common
                     since = DateTime.SpecifyKind(since.Value, DateTimeKind.Utc);
                 }
 
-                defaultForumUrl = String.Format(ForumUrlSinceTemplate, since.Value);
+                sinceQuery = String.Format(ForumUrlSinceTemplate, since.Value);
             }
 
-            return String.Format(ForumUrlTemplate, Culture.Name, forumName) + defaultForumUrl;
+            return String.Format(ForumUrlTemplate, Culture.Name, forumName) + sinceQuery;
         }
 
         public static String AvailableForumsUrl
