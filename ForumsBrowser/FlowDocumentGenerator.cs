@@ -46,22 +46,17 @@ namespace ForumsBrowser
 
     private static Section GetMessageSection(Message msg)
     {
-      var section =
-          new Section
+      return new Section
           {
             Blocks = { GetHeaderFlowDocumentElement(msg), GetMessageTextFlowDocumentElement(msg) },
             Background =
                 new LinearGradientBrush(Colors.Gray, Colors.White, new Point(0, 0), new Point(0, 0.25))
           };
-
-      return section;
     }
 
     private static BlockUIContainer GetHeaderFlowDocumentElement(Message msg)
     {
-      var blockUI = new BlockUIContainer(new MessageDetailControl { Message = msg });
-
-      return blockUI;
+      return new BlockUIContainer(new MessageDetailControl { Message = msg });
     }
 
     private static Section GetMessageTextFlowDocumentElement(Message msg)
@@ -96,54 +91,49 @@ namespace ForumsBrowser
       return body;
     }
 
-    private static void EnableHyperlinks(TextElement doc)
+    private static void EnableHyperlinks(TextElement element)
     {
-      RoutedEventHandler hyperLinkHandler = null;
-
       //ok this is going to fail on some kind of elemnt we didn't care to use, but it's good enough
       //for me right now.
 
-      if (doc is List)
-        foreach (var titem in (doc as List).ListItems)
-          EnableHyperlinks(titem);
-      else if (doc is ListItem)
-        foreach (var titem in (doc as ListItem).Blocks)
-          EnableHyperlinks(titem);
-      else if (doc is Paragraph)
-        foreach (var titem in (doc as Paragraph).Inlines)
-          EnableHyperlinks(titem);
-      else if (doc is Section)
-        foreach (var titem in (doc as Section).Blocks)
-          EnableHyperlinks(titem);
-      else if (doc is Table)
-        foreach (var titem in (doc as Table).RowGroups)
-          EnableHyperlinks(titem);
-      else if (doc is AnchoredBlock)
-        foreach (var titem in (doc as AnchoredBlock).Blocks)
-          EnableHyperlinks(titem);
-      else if (doc is Hyperlink)
+      if (element is List)
+        foreach (var child in (element as List).ListItems)
+          EnableHyperlinks(child);
+      else if (element is ListItem)
+        foreach (var child in (element as ListItem).Blocks)
+          EnableHyperlinks(child);
+      else if (element is Paragraph)
+        foreach (var child in (element as Paragraph).Inlines)
+          EnableHyperlinks(child);
+      else if (element is Section)
+        foreach (var child in (element as Section).Blocks)
+          EnableHyperlinks(child);
+      else if (element is Table)
+        foreach (var child in (element as Table).RowGroups)
+          EnableHyperlinks(child);
+      else if (element is AnchoredBlock)
+        foreach (var child in (element as AnchoredBlock).Blocks)
+          EnableHyperlinks(child);
+      else if (element is Hyperlink)
       {
-        var e = doc as Hyperlink;
+        var hyperlink = element as Hyperlink;
 
-        if (hyperLinkHandler == null)
-          hyperLinkHandler = (o, e2) => OpenLink((doc as Hyperlink).NavigateUri);
-
-        e.Click += hyperLinkHandler;
-        foreach (var titem in (doc as Hyperlink).Inlines)
-          EnableHyperlinks(titem);
+        hyperlink.Click += (o, e) => OpenLink(hyperlink.NavigateUri);
+        foreach (var child in hyperlink.Inlines)
+          EnableHyperlinks(child);
       }
-      else if (doc is Span)
-        foreach (var titem in (doc as Span).Inlines)
-          EnableHyperlinks(titem);
-      else if (doc is TableCell)
-        foreach (var titem in (doc as TableCell).Blocks)
-          EnableHyperlinks(titem);
-      else if (doc is TableRow)
-        foreach (var titem in (doc as TableRow).Cells)
-          EnableHyperlinks(titem);
-      else if (doc is TableRowGroup)
-        foreach (var titem in (doc as TableRowGroup).Rows)
-          EnableHyperlinks(titem);
+      else if (element is Span)
+        foreach (var child in (element as Span).Inlines)
+          EnableHyperlinks(child);
+      else if (element is TableCell)
+        foreach (var child in (element as TableCell).Blocks)
+          EnableHyperlinks(child);
+      else if (element is TableRow)
+        foreach (var child in (element as TableRow).Cells)
+          EnableHyperlinks(child);
+      else if (element is TableRowGroup)
+        foreach (var child in (element as TableRowGroup).Rows)
+          EnableHyperlinks(child);
     }
 
     private static void OpenLink(Uri uri)

@@ -40,14 +40,14 @@ namespace ForumsBrowser
 
       for (int i = 0; i < pointcount; i++)
       {
-        yield return GetCircumferencePoints(radius, radius, radius, angle * i);
+        yield return GetCircumferencePoint(radius, radius, radius, angle * i);
       }
     }
 
-    private static Point GetCircumferencePoints(double Radius, double OriginX, double OriginY, double Angle)
+    private static Point GetCircumferencePoint(double radius, double originX, double originY, double angle)
     {
-      double x = OriginX + Radius * Math.Sin(Angle * Math.PI / 180);
-      double y = OriginY + Radius * -Math.Cos(Angle * Math.PI / 180);
+      double x = originX + radius * Math.Sin(angle * Math.PI / 180);
+      double y = originY + radius * -Math.Cos(angle * Math.PI / 180);
 
       return new Point(x, y);
     }
@@ -77,11 +77,10 @@ namespace ForumsBrowser
       double yInt1 = y1 - m1 * x1;
       double yInt2 = y3 - m2 * x3;
 
-      double x4ge = (yInt2 - yInt1) / (m1 - m2);
+      double x = (yInt2 - yInt1) / (m1 - m2);
 
-      double y4ge = m1 * x4ge + yInt1;
-      Point p4ge = new Point(x4ge, y4ge);
-      return p4ge;
+      double y = m1 * x + yInt1;
+      return new Point(x, y);
     }
   }
 }

@@ -41,7 +41,7 @@ namespace ForumsBrowser
       if (msg != null)
       {
         browser.Document = FlowDocumentGenerator.Generate(msg);
-        ((browser.Template.FindName("PART_ContentHost", browser) as ScrollViewer)).ScrollToHome();
+        (browser.Template.FindName("PART_ContentHost", browser) as ScrollViewer).ScrollToHome();
       }
       else
         System.Windows.MessageBox.Show("Uh-oh");
@@ -80,8 +80,7 @@ namespace ForumsBrowser
                                                                  thread.Update(updatedThread);
                                                                }
 
-                                                               var doc = FlowDocumentGenerator.Generate(thread);
-                                                               browser.Document = doc;
+                                                               browser.Document = FlowDocumentGenerator.Generate(thread);
                                                              }
 
                                                                // We are protecting against the xml errors! :D
@@ -99,7 +98,7 @@ namespace ForumsBrowser
 
     void op_Completed(object sender, EventArgs e)
     {
-      ((browser.Template.FindName("PART_ContentHost", browser) as ScrollViewer)).ScrollToHome();
+      (browser.Template.FindName("PART_ContentHost", browser) as ScrollViewer).ScrollToHome();
     }
 
     private void browser_MouseDoubleClick(object sender, MouseButtonEventArgs e)
