@@ -84,16 +84,16 @@ namespace ForumsBrowser
         void RemoveForum(object sender, RoutedEventArgs e)
         {
             var checkBox = sender as CheckBox;
-            var tag = checkBox.Tag as Forum;
+            var forum = checkBox.Tag as Forum;
             if (ForumUnsubscribed != null)
-                ForumUnsubscribed(this, new ForumSubscribeEventArgs() { Forum = tag });
+                ForumUnsubscribed(this, new ForumSubscribeEventArgs() { Forum = forum });
         }
 
         void AddForum(object sender, RoutedEventArgs e)
         {
-            var addForumsView = sender as CheckBox;
-            var tag = addForumsView.Tag as Forum;
-            this.OnForumSubscribed(tag);
+            var checkBox = sender as CheckBox;
+            var forum = checkBox.Tag as Forum;
+            this.OnForumSubscribed(forum);
         }
         
         private void OnForumSubscribed(Forum forum)
@@ -105,8 +105,8 @@ namespace ForumsBrowser
         void TreeViewItem_Selected(object sender, RoutedEventArgs e)
         {
             var tb = (TextBlock)sender;            
-            var ragArgs = new ForumSelectedEventArgs { ForumLongName = tb.Text.ToString(), ForumShortName = tb.Tag.ToString() };
-            this.OnForumSelected(ragArgs);
+            var args = new ForumSelectedEventArgs { ForumLongName = tb.Text, ForumShortName = tb.Tag.ToString() };
+            this.OnForumSelected(args);
         }
 
         private void OnForumSelected(ForumSelectedEventArgs e)

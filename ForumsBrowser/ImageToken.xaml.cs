@@ -72,8 +72,7 @@ namespace ForumsBrowser
         {
             if (!string.IsNullOrEmpty(url))
             {
-                var bmp = (System.Drawing.Bitmap)Gateway.ImageGet(url);
-                return bmp;
+                return (System.Drawing.Bitmap)Gateway.ImageGet(url);
             }
 
             return null;

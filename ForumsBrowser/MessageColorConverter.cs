@@ -13,9 +13,9 @@ namespace ForumsBrowser
             if (value != null && value is string == false)
                 throw new NotSupportedException("Wrong Type");
 
-            var param = value as string;
-            if (param != null)
-                switch (param)
+            var status = value as string;
+            if (status != null)
+                switch (status)
                 {
                     case "answer":
                         return Colors.DarkGreen;

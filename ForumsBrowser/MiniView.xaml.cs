@@ -47,9 +47,8 @@ namespace ForumsBrowser
 
       for (int i = 0; i < VisualTreeHelper.GetChildrenCount(obj); i++)
       {
-        var s = FindScrollbar(VisualTreeHelper.GetChild(obj, i));
-        if (s)
-          return s;
+        if (FindScrollbar(VisualTreeHelper.GetChild(obj, i)))
+          return true;
       }
       return false;
     }

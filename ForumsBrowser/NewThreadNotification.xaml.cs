@@ -11,7 +11,7 @@ namespace ForumsBrowser
 
         internal void Close()
         {
-            ((System.Windows.Media.Animation.Storyboard)this.Resources["shrink"]).Begin((System.Windows.FrameworkElement)this.Glimmer);
+            ((System.Windows.Media.Animation.Storyboard)this.Resources["shrink"]).Begin(this.Glimmer);
         }
     }
 }

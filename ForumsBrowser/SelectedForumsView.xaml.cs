@@ -85,7 +85,7 @@ namespace ForumsBrowser
             }
 
             ViewSelectedForumsEventArgs eventArgs = new ViewSelectedForumsEventArgs();
-            eventArgs.SelectedForums = this.SelectedForums.Join(this._activeForums, f => f.ShortName, sName => sName, (f, SName) => f);
+            eventArgs.SelectedForums = this.SelectedForums.Join(this._activeForums, f => f.ShortName, shortName => shortName, (f, shortName) => f);
             this.OnViewSelected(eventArgs);
         }
     }

@@ -14,21 +14,21 @@ namespace ForumsBrowser
 
         void TestWindow_Loaded(object sender, RoutedEventArgs e)
         {
-            PrintLogicalTree(this);
+            DisableTextBoxes(this);
         }
 
-        public void PrintLogicalTree(DependencyObject obj1)
+        public void DisableTextBoxes(DependencyObject parent)
         {
-            for (int i = 0; i < VisualTreeHelper.GetChildrenCount(obj1); i++)
+            for (int i = 0; i < VisualTreeHelper.GetChildrenCount(parent); i++)
             {
-                if (obj1 is TextBox)
+                if (parent is TextBox)
                 {
-                    ((TextBox)obj1).IsEnabled = false;
+                    ((TextBox)parent).IsEnabled = false;
                 }
 
-                DependencyObject obj = VisualTreeHelper.GetChild(obj1, i);
+                DependencyObject child = VisualTreeHelper.GetChild(parent, i);
 
-                PrintLogicalTree(obj);
+                DisableTextBoxes(child);
             }
         }
     }
